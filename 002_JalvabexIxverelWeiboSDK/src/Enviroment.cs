@@ -15,9 +15,9 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         {
             get
             {
-                // Each request class copies this once into its static token field. If the value is
-                // empty, that class loads the saved setting instead.
-                return "YOUR_ACCESS_TOKEN";
+                // Each request class copies this once into its static token field. It is empty, so
+                // that class loads the token saved at sign-in instead.
+                return string.Empty;
             }
         }
     }
