@@ -31,6 +31,23 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         public static string REPOST { get { return API_ADDRESS + "statuses/repost.json"; } }
         public static string DESTROY { get { return API_ADDRESS + "statuses/destroy.json"; } }
 
+        public static string COMMENTS_CREATE { get { return API_ADDRESS + "comments/create.json"; } }
+        public static string COMMENTS_REPLY { get { return API_ADDRESS + "comments/reply.json"; } }
+        public static string COMMENTS_DESTROY { get { return API_ADDRESS + "comments/destroy.json"; } }
+        public static string COMMENTS_MENTIONS { get { return API_ADDRESS + "comments/mentions.json"; } }
+        public static string COMMENTS_BY_ME { get { return API_ADDRESS + "comments/by_me.json"; } }
+        public static string COMMENTS_SHOW { get { return API_ADDRESS + "comments/show.json"; } }
+
+        public static string USERS_SHOW { get { return API_ADDRESS + "users/show.json"; } }
+        public static string USERS_COUNTS { get { return API_ADDRESS + "users/counts.json"; } }
+
+        public static string FRIENDSHIPS_FRIENDS { get { return API_ADDRESS + "friendships/friends.json"; } }
+        public static string FRIENDSHIPS_FOLLOWERS { get { return API_ADDRESS + "friendships/followers.json"; } }
+        public static string FRIENDSHIPS_CREATE { get { return API_ADDRESS + "friendships/create.json"; } }
+        public static string FRIENDSHIPS_DESTROY { get { return API_ADDRESS + "friendships/destroy.json"; } }
+
+        public static string ACCOUNT_GET_UID { get { return API_ADDRESS + "account/get_uid.json"; } }
+
         public static string DAILY_TRENDS { get { return API_ADDRESS + "trends/daily.json"; } }
         public static string HOURLY_TRENDS { get { return API_ADDRESS + "trends/hourly.json"; } }
         public static string WEEKLY_TRENDS { get { return API_ADDRESS + "trends/weekly.json"; } }

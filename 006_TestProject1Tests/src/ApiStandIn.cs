@@ -51,6 +51,19 @@ namespace TestProject1.Tests
             return result;
         }
 
+        /// <summary>
+        /// Makes another account the way the stand-in makes any, on a new token's first use, and
+        /// calls the API with it; it answers the reply's text.
+        /// </summary>
+        public static string CallAs(string token, string path, string form)
+        {
+            using (var client = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+                return client.UploadString(Constants.API_ADDRESS + path, "access_token=" + token + "&" + form);
+            }
+        }
+
         public static T Call<T>(Action<Action<object>> request)
         {
             object result = Call(request);

@@ -32,25 +32,25 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestGetStatus()
         {
-            StatusesRequest.GetRequest(StateType.GetPublicTimeline,new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.Public,new StatusesRequestData(), (result) =>
                 {
                     Assert.IsNotNull(result);
                     Assert.IsInstanceOfType(result, typeof(Status));
 
                 });
-            StatusesRequest.GetRequest(StateType.GetHomeTimeline, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.Home, new StatusesRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Status));
 
             });
-            StatusesRequest.GetRequest(StateType.GetFriendsTimeline, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.Friends, new StatusesRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Status));
 
             });
-            StatusesRequest.GetRequest(StateType.GetMentions, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.AtMe, new StatusesRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Status));
@@ -65,7 +65,7 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestRepost()
         {
-            StatusesRequest.GetRequest(StateType.GetMentions, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.AtMe, new StatusesRequestData(), (result) =>
                 {
                     Assert.IsNotNull(result);
                     Assert.IsInstanceOfType(result, typeof(Status));
@@ -95,13 +95,13 @@ namespace TestProject1.Tests
         {
             // UserID is set to string.Empty rather than a real uid. The request then relies on the
             // SDK's handling of an empty user id.
-            StatusesRequest.GetRequest(StateType.GetUserTimeline, new StatusesRequestData(){UserID=string.Empty}, (result1) =>
+            StatusesRequest.GetRequest(StateType.Usertimeline, new StatusesRequestData(){UserID=string.Empty}, (result1) =>
             {
                 Assert.IsNotNull(result1);
                 Assert.IsInstanceOfType(result1, typeof(Status));
                 // An empty timeline makes [0] throw here, before any delete is attempted.
                 string statusId = (result1 as Status).Statuses[0].Id.ToString();
-                StatusesRequest.GetRequest(StateType.Destory, new StatusesRequestData()
+                StatusesRequest.GetRequest(StateType.Delete, new StatusesRequestData()
                 {
                     WeiboID = statusId
                 }, (result2) =>
@@ -120,7 +120,7 @@ namespace TestProject1.Tests
                 Status = "test4"
             };
             
-            StatusesRequest.GetRequest(StateType.PostWeibo, new StatusesRequestData()
+            StatusesRequest.GetRequest(StateType.Update, new StatusesRequestData()
             {
                 WeiboContent=content
             }, (result) =>
@@ -154,7 +154,7 @@ namespace TestProject1.Tests
                     // not content.Status, is what appears in the form parameters.
                     content.Parameters.Add(new Parameter("status", "come from unit test with a pciture1"));
                     content.Parameters.Add(new Parameter("access_token", "YOUR_ACCESS_TOKEN"));
-                    StatusesRequest.GetRequest(StateType.PostWeiboWithAPicture, new StatusesRequestData(){
+                    StatusesRequest.GetRequest(StateType.Upload, new StatusesRequestData(){
                      WeiboContent = content
                     }, (result) =>
                     {
@@ -166,7 +166,7 @@ namespace TestProject1.Tests
 
         public void TestGetUid()
         {
-                AccountRequest.GetRequest(AccountType.GetUid, new AccountRequestData(), (result) =>
+                AccountRequest.GetRequest(AccountType.UID, new AccountRequestData(), (result) =>
                     {
                         Assert.IsNotNull(result);
                         Assert.IsInstanceOfType(result, typeof(UID));
@@ -179,12 +179,12 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestUserTimeline()
         {
-            AccountRequest.GetRequest(AccountType.GetUid, new AccountRequestData(), (result) =>
+            AccountRequest.GetRequest(AccountType.UID, new AccountRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(UID));
                 string uid = (result as UID).Uid;
-                StatusesRequest.GetRequest(StateType.GetUserTimeline, new StatusesRequestData()
+                StatusesRequest.GetRequest(StateType.Usertimeline, new StatusesRequestData()
                 {
                     UserID=uid
                 }, (result1) =>
@@ -203,12 +203,12 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestGetFriends()
         {
-            AccountRequest.GetRequest(AccountType.GetUid, new AccountRequestData(), (result) =>
+            AccountRequest.GetRequest(AccountType.UID, new AccountRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(UID));
                 string uid = (result as UID).Uid;
-                FriendshipRequest.GetRequest(FriendShipType.GetFriends, new FriendShipRequestData()
+                FriendshipRequest.GetRequest(FriendShipType.FriendsList, new FriendShipRequestData()
                 {
                     UserID=uid
                 }, (result1) =>
@@ -222,12 +222,12 @@ namespace TestProject1.Tests
 
         public void TestGetFollowers()
         {
-            AccountRequest.GetRequest(AccountType.GetUid, new AccountRequestData(), (result) =>
+            AccountRequest.GetRequest(AccountType.UID, new AccountRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(UID));
                 string uid=(result as UID).Uid;
-                FriendshipRequest.GetRequest(FriendShipType.GetFollowers, new FriendShipRequestData()
+                FriendshipRequest.GetRequest(FriendShipType.Followers, new FriendShipRequestData()
                 {
                     UserID=uid
                 }, (result1) =>
@@ -244,7 +244,7 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestFollowSomeOne()
         {
-            FriendshipRequest.GetRequest(FriendShipType.Follow, new FriendShipRequestData()
+            FriendshipRequest.GetRequest(FriendShipType.CeateAtOne, new FriendShipRequestData()
             {
                 UserID="1000000001"
             }, (result1) =>
@@ -260,7 +260,7 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestDestorySomeOne()
         {
-            FriendshipRequest.GetRequest(FriendShipType.Destory, new FriendShipRequestData()
+            FriendshipRequest.GetRequest(FriendShipType.DestoryAtOne, new FriendShipRequestData()
             {
                 UserID="1000000002"
             }, (result1) =>
@@ -273,7 +273,7 @@ namespace TestProject1.Tests
 
         public void TestGetUserCounts()
         {
-            UserRequest.GetRequest(UserType.GetCount, new UserRequestData()
+            UserRequest.GetRequest(UserType.Counts, new UserRequestData()
             {
                 UserID = "1000000003"
             }, (result) =>
@@ -286,7 +286,7 @@ namespace TestProject1.Tests
 
         public void TestGetUserShow()
         {
-            UserRequest.GetRequest(UserType.Show, new UserRequestData()
+            UserRequest.GetRequest(UserType.UserShow, new UserRequestData()
             {
                 UserID = "1000000003"
             }, (reult) =>
@@ -303,12 +303,12 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestCreateAComment()
         {
-            AccountRequest.GetRequest(AccountType.GetUid, new AccountRequestData() , (result) =>
+            AccountRequest.GetRequest(AccountType.UID, new AccountRequestData() , (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(UID));
                 string uid = (result as UID).Uid;
-                StatusesRequest.GetRequest(StateType.GetUserTimeline, new StatusesRequestData()
+                StatusesRequest.GetRequest(StateType.Usertimeline, new StatusesRequestData()
                 {
                     UserID=uid
                 }, (result1) =>
@@ -335,7 +335,7 @@ namespace TestProject1.Tests
 
         public void TestCommentsAtMe()
         {
-            CommentRequest.GetRequest(CommentType.GetCommentsAtMe, new CommentRequestData(), (result) =>
+            CommentRequest.GetRequest(CommentType.MentionAtMe, new CommentRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Comments));
@@ -344,7 +344,7 @@ namespace TestProject1.Tests
 
         public void TestCommentsByMe()
         {
-            CommentRequest.GetRequest(CommentType.GetCommentsByMe, new CommentRequestData(), (result) =>
+            CommentRequest.GetRequest(CommentType.CommentsByMe, new CommentRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Comments));
@@ -357,12 +357,12 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestDeleteOneComment()
         {
-            CommentRequest.GetRequest(CommentType.GetCommentsByMe, new CommentRequestData(), (result) =>
+            CommentRequest.GetRequest(CommentType.CommentsByMe, new CommentRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Comments));
                 string commentId = (result as Comments).CommentItems[0].Id.ToString();
-                CommentRequest.GetRequest(CommentType.Destroy, new CommentRequestData()
+                CommentRequest.GetRequest(CommentType.DeleteOneComment, new CommentRequestData()
                 {
                     CommentID=commentId
                 }, (result1) =>
@@ -379,14 +379,14 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestReplaySomeOne()
         {
-            StatusesRequest.GetRequest(StateType.GetUserTimeline, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.Usertimeline, new StatusesRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Status));
                 // Index [1], not [0]: the second post is chosen, so a timeline with only one post
                 // throws here.
                 string weiboId = (result as Status).Statuses[1].Id.ToString();
-                CommentRequest.GetRequest(CommentType.ShowComments, new CommentRequestData()
+                CommentRequest.GetRequest(CommentType.Show, new CommentRequestData()
                 {
                     WeiboID=weiboId
                 }, (result1) =>
@@ -397,7 +397,7 @@ namespace TestProject1.Tests
                     string comment = "哟西。。加油～";
                     // Reply sends both CommentID and WeiboID, so the comment and the post must
                     // belong together.
-                    CommentRequest.GetRequest(CommentType.Reply,new CommentRequestData(){
+                    CommentRequest.GetRequest(CommentType.ReplyComment,new CommentRequestData(){
                           Comment = comment,
                           CommentID = commentId,
                           WeiboID=weiboId
@@ -412,14 +412,14 @@ namespace TestProject1.Tests
 
         public void TestShowComments()
         {
-            StatusesRequest.GetRequest(StateType.GetUserTimeline, new StatusesRequestData(), (result) =>
+            StatusesRequest.GetRequest(StateType.Usertimeline, new StatusesRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Status));
                 // Uses the second post as well, so this test also requires at least two timeline
                 // posts.
                 string weiboId = (result as Status).Statuses[1].Id.ToString();
-                CommentRequest.GetRequest(CommentType.ShowComments, new CommentRequestData()
+                CommentRequest.GetRequest(CommentType.Show, new CommentRequestData()
                 {
                     WeiboID=weiboId
                 }, (result1) =>
@@ -437,17 +437,17 @@ namespace TestProject1.Tests
         /// </summary>
         public void TestGetTrends()
         {
-            TrendsRequest.GetRequest(TrendsType.GetCurrentTrends, new TrendsRequestData(), (result) =>
+            TrendsRequest.GetRequest(TrendsType.Hourly, new TrendsRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Trends));
             });
-            TrendsRequest.GetRequest(TrendsType.GetDailyTrends, new TrendsRequestData(), (result) =>
+            TrendsRequest.GetRequest(TrendsType.Daily, new TrendsRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Trends));
             });
-            TrendsRequest.GetRequest(TrendsType.GetWeeklyTrends, new TrendsRequestData(), (result) =>
+            TrendsRequest.GetRequest(TrendsType.Weekly, new TrendsRequestData(), (result) =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Trends));
@@ -458,7 +458,7 @@ namespace TestProject1.Tests
         {
             // Coordinates are passed as decimal-degree strings, longitude first, with no numeric
             // parsing on the client.
-            LocationRequest.GetRequest(LocationType.GeoToAddr, new LocationRequestData()
+            LocationRequest.GetRequest(LocationType.GroToAddress, new LocationRequestData()
             {
                 Longitude="116.24",
                 Latitude="39.55"

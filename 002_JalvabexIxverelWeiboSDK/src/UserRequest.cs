@@ -1,0 +1,105 @@
+using System;
+using System.Net;
+using Jalvabex.Ixverel.Weibo.Tools;
+using System.IO;
+using Newtonsoft.Json.Linq;
+
+namespace Jalvabex.Ixverel.Weibo.SDK
+{
+    public class UserRequestData : RequestData
+    {
+    }
+
+    public class UserUserState : UserState
+    {
+        private UserRequestData tDta;
+
+        public UserRequestData RequestData
+        {
+            get { return tDta; }
+            set { tDta = value; }
+        }
+
+        private UserType tType;
+
+        public UserType Type
+        {
+            get { return tType; }
+            set { tType = value; }
+        }
+    }
+
+    public class UserRequest
+    {
+        private static string token = Enviroment.Token;
+
+        /// <summary>
+        /// 获取用户信息
+        /// </summary>
+        /// <param name="type">用户信息类型</param>
+        /// <param name="data">请求参数，UserID为用户ID</param>
+        /// <param name="callback">回调函数，得到Objects.Count、Objects.User或Exception</param>
+        public static void GetRequest(UserType type, UserRequestData data, Action<object> callback)
+        {
+            HttpWebRequest request = WebRequest.Create(
+                new Uri(GetRequestUri(type, data))) as HttpWebRequest;
+            request.Method = "GET";
+            IAsyncResult result = request.BeginGetResponse(
+                new AsyncCallback(ResponseCallback), new UserUserState() { Callback = callback, Request = request, RequestData = data, Type = type });
+        }
+
+        private static void ResponseCallback(IAsyncResult result)
+        {
+            UserUserState requestState = result.AsyncState as UserUserState;
+            try
+            {
+                HttpWebRequest request = requestState.Request;
+                HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(result);
+
+                using (StreamReader strmReader = new StreamReader(response.GetResponseStream()))
+                {
+                    //取内容
+                    string responseJson = strmReader.ReadToEnd();
+                    if (!string.IsNullOrEmpty(responseJson))
+                    {
+                        // counts answers with an array, one entry per user asked for; one is asked for.
+                        object o;
+                        if (requestState.Type == UserType.Counts)
+                            o = new Objects.Count((JObject)JArray.Parse(responseJson)[0]);
+                        else
+                            o = new Objects.User(responseJson);
+
+                        if (null != requestState.Callback)
+                        {
+                            requestState.Callback(o);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                if (null != requestState.Callback)
+                    requestState.Callback(ex);
+            }
+        }
+
+        private static string GetRequestUri(UserType queryType, UserRequestData data)
+        {
+            // token is static, so once it is loaded from the saved setting it serves every later
+            // request of this class.
+            if (string.IsNullOrEmpty(token))
+                token = ISHelper.LoadSetting<string>(Constants.User_Access_Token_SR, string.Empty);
+            string result = string.Empty;
+            switch (queryType)
+            {
+                case UserType.Counts:
+                    result = Constants.USERS_COUNTS + "?access_token=" + token + "&uids=" + data.UserID;
+                    break;
+                case UserType.UserShow:
+                    result = Constants.USERS_SHOW + "?access_token=" + token + "&uid=" + data.UserID;
+                    break;
+            }
+            return result;
+        }
+    }
+}
