@@ -16,6 +16,7 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
 
         private ApplicationBarIconButton _sendWeiboButton;
         private ApplicationBarIconButton _refreshButton;
+        private ApplicationBarMenuItem _publicTimelineMenuItem;
 
         public HomePage()
         {
@@ -28,7 +29,12 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
             InitialAppBar();
             // The request is sent on every Loaded, so returning to this page fetches the friends
             // timeline again.
-            StatusesRequest.GetRequest(StateType.StatusesFriendsTimeline, null, result =>
+            LoadFriendsTimeline();
+        }
+
+        private void LoadFriendsTimeline()
+        {
+            StatusesRequest.GetRequest(StateType.Friends, null, result =>
             {
                 // Anything other than a Status result, such as an error, is ignored and the list
                 // keeps its current items.
@@ -67,13 +73,22 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
 
                 _refreshButton = new ApplicationBarIconButton(new System.Uri(ResourceConstants.RefreshPic, UriKind.Relative));
                 _refreshButton.Text = Languages.LangResource.Refresh;
-                // The refresh handler is empty; a refresh happens only when Loaded runs again.
+                // Fetches the friends timeline again, as Loaded does.
                 _refreshButton.Click += (s, e) =>
                 {
+                    LoadFriendsTimeline();
+                };
+
+                _publicTimelineMenuItem = new ApplicationBarMenuItem(LangResource.PublicTimeline);
+                _publicTimelineMenuItem.Click += (s, e) =>
+                {
+                    NavigationService.Navigate(new Uri(Pages.PublicTimelinePage, UriKind.Relative));
                 };
 
                 this.ApplicationBar.Buttons.Add(_sendWeiboButton);
                 this.ApplicationBar.Buttons.Add(_refreshButton);
+
+                this.ApplicationBar.MenuItems.Add(_publicTimelineMenuItem);
 
 
             }

@@ -17,7 +17,7 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
         void PublicTimelinePage_Loaded(object sender, RoutedEventArgs e)
         {
             // The timeline is fetched on every Loaded with no request data.
-            StatusesRequest.GetRequest(StateType.StatusesPublicTimeline, null, result =>
+            StatusesRequest.GetRequest(StateType.Public, null, result =>
             {
                 if (result is Status)
                 {

@@ -48,9 +48,9 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
                 {
                     return;
                 }
-                // The status text is sent twice, once in Status and again as a "status" form
-                // parameter next to the stored access token. If no token is stored, an empty token
-                // is sent.
+                // An upload sends the Parameters as its form fields, so the status text goes again
+                // as a "status" parameter next to the stored access token. If no token is stored,
+                // an empty token is sent.
                 WeiboContent weiboContent = new WeiboContent()
                 {
                     Status = weiboTB.Text,
@@ -61,19 +61,32 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
                     }
                 };
 
-                // The callback ignores the result, so the user is never told whether the upload
-                // worked or failed.
-                StatusesRequest.GetRequest(StateType.StatusesUplaodPicUrl, new StatusesRequestData()
+                StatusesRequest.GetRequest(StateType.Upload, new StatusesRequestData()
                 {
                     WeiboContent = weiboContent
                 }, result =>
                 {
-
-
+                    BackHomeIfSent(result);
                 });
             }
         }
 
+
+        /// <summary>
+        /// A send or an upload that comes back as a Status goes back to the home page, which
+        /// reloads on Loaded; anything else, such as an error, leaves this page as it is.
+        /// </summary>
+        private void BackHomeIfSent(object result)
+        {
+            if (result is Status)
+            {
+                // The callback runs off the UI thread, so navigation is sent to the dispatcher.
+                Deployment.Current.Dispatcher.BeginInvoke(() =>
+                {
+                    NavigationService.GoBack();
+                });
+            }
+        }
 
         private void SendWeiboPage_Loaded(object sender, RoutedEventArgs e)
         {
@@ -95,8 +108,7 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
                 // send weibo appbar
                 _sendWeiboButton = new ApplicationBarIconButton(new System.Uri(ResourceConstants.SendWeiboPic, UriKind.Relative));
                 _sendWeiboButton.Text = Languages.LangResource.SendWeibo;
-                // Sends a text-only update. The callback ignores the result, so the text box is
-                // not cleared and no error is shown.
+                // Sends a text-only update.
                 _sendWeiboButton.Click += (s, e) =>
                 {
                     WeiboContent weiboContent = new WeiboContent()
@@ -104,20 +116,24 @@ namespace Jalvabex.Ixverel.Weibo.Client.View
                         Status = weiboTB.Text
                     };
 
-                    StatusesRequest.GetRequest(StateType.StatusesUpdateUrl, new StatusesRequestData()
+                    StatusesRequest.GetRequest(StateType.Update, new StatusesRequestData()
                     {
                         WeiboContent = weiboContent
                     }, result =>
                     {
-
+                        BackHomeIfSent(result);
                     });
                 };
 
-                // This button uses the refresh icon and label, and its click handler is empty.
-                _memtionButton = new ApplicationBarIconButton(new System.Uri(ResourceConstants.RefreshPic, UriKind.Relative));
-                _memtionButton.Text = Languages.LangResource.Refresh;
+                // Puts "@" at the caret, to mention someone.
+                _memtionButton = new ApplicationBarIconButton(new System.Uri(ResourceConstants.MemotionPic, UriKind.Relative));
+                _memtionButton.Text = Languages.LangResource.Mention;
                 _memtionButton.Click += (s, e) =>
                 {
+                    int caret = weiboTB.SelectionStart;
+                    weiboTB.Text = weiboTB.Text.Insert(caret, "@");
+                    weiboTB.SelectionStart = caret + 1;
+                    weiboTB.Focus();
                 };
 
 
