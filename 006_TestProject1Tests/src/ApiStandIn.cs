@@ -11,7 +11,8 @@ namespace TestProject1.Tests
 {
     /// <summary>
     /// Starts the API stand-in once for the run on a free loopback port, points the SDK at it and
-    /// saves a token as sign-in would.
+    /// saves a token as sign-in would. It is left running until the run ends, so that a callback
+    /// that TestClass1 does not wait for still gets its reply.
     /// </summary>
     [TestClass]
     public class ApiStandIn
@@ -31,12 +32,6 @@ namespace TestProject1.Tests
             Server = new ApiServer(Constants.API_ADDRESS);
             Server.Start();
             ISHelper.SaveSetting(Constants.User_Access_Token_SR, MyToken);
-        }
-
-        [AssemblyCleanup]
-        public static void Stop()
-        {
-            Server.Stop();
         }
 
         /// <summary>

@@ -103,11 +103,6 @@ namespace WeiboApiServer
             }) { IsBackground = true }.Start();
         }
 
-        public void Stop()
-        {
-            listener.Close();
-        }
-
         private void Handle(HttpListenerContext context)
         {
             string reply;
