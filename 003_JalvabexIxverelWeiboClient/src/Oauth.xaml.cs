@@ -25,11 +25,15 @@ namespace Jalvabex.Ixverel.Weibo.Client
 
         void Oauth_Loaded(object sender, RoutedEventArgs e)
         {
-            // A new browser is added on every Loaded, so revisiting the page stacks another
-            // control.
-            webBrowser = new WebBrowser() { IsScriptEnabled = true };
-            webBrowser.Navigating += webBrowser_Navigating;
-            this.LayoutRoot.Children.Add(webBrowser);
+            // The browser is added on the first Loaded only; a later Loaded, such as on coming
+            // back to the page, reuses it and loads the authorization page again.
+            if (!_isLoaded)
+            {
+                webBrowser = new WebBrowser() { IsScriptEnabled = true };
+                webBrowser.Navigating += webBrowser_Navigating;
+                this.LayoutRoot.Children.Add(webBrowser);
+                _isLoaded = true;
+            }
             GetAuthorization();
 
         }
@@ -37,13 +41,11 @@ namespace Jalvabex.Ixverel.Weibo.Client
         void webBrowser_Navigating(object sender, NavigatingEventArgs e)
         {
             var baseUrl = string.Empty;
-            // Any navigation whose URL contains "code=" is treated as the login callback,
-            // including pages on the provider's own site.
-            if (e.Uri.ToString().Contains("code="))
+            // Only a navigation to the redirect address with a "code=" is the login callback.
+            if (e.Uri.ToString().StartsWith("http://callback.example/oauth?") && e.Uri.ToString().Contains("code="))
             {
-                // The code is taken as the text after the last '='. For ".../oauth?code=abc" that
-                // gives "abc", but any later parameter would be returned in its place.
-                baseUrl = e.Uri.OriginalString.ToString().Split('=').LastOrDefault();
+                // The code is the value of the "code" parameter, wherever it stands in the query.
+                baseUrl = e.Uri.Query.TrimStart('?').Split('&').Where(p => p.StartsWith("code=")).Select(p => p.Substring("code=".Length)).FirstOrDefault();
                 if (!string.IsNullOrEmpty(baseUrl))
                 {
                     authCode = baseUrl;
@@ -85,8 +87,8 @@ namespace Jalvabex.Ixverel.Weibo.Client
             try
             {
                 HttpWebRequest webRequest = asynchronousResult.AsyncState as HttpWebRequest;
-                // EndGetResponse throws WebException on an HTTP error; that exception is
-                // swallowed, so the user stays on this page with no message.
+                // EndGetResponse throws WebException on an HTTP error or a network failure; the
+                // user is shown its message and stays on this page, where reload starts again.
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.EndGetResponse(asynchronousResult);
                 Stream theResponseStream = webResponse.GetResponseStream();
                 string htmlResult = "";
@@ -116,8 +118,12 @@ namespace Jalvabex.Ixverel.Weibo.Client
                 theResponseStream.Close();
 
             }
-            catch (WebException)
+            catch (WebException ex)
             {
+                Deployment.Current.Dispatcher.BeginInvoke(() =>
+                {
+                    MessageBox.Show(ex.Message);
+                });
             }
 
 
