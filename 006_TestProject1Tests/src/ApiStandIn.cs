@@ -11,8 +11,7 @@ namespace TestProject1.Tests
 {
     /// <summary>
     /// Starts the API stand-in once for the run on a free loopback port, points the SDK at it and
-    /// saves a token as sign-in would. It is left running until the run ends, so that a callback
-    /// that TestClass1 does not wait for still gets its reply.
+    /// saves a token as sign-in would. It is left running until the run ends.
     /// </summary>
     [TestClass]
     public class ApiStandIn

@@ -15,8 +15,9 @@ using Jalvabex.Ixverel.Weibo.SDK.Objects;
 namespace TestProject1.Tests
 {
 	/// <summary>
-	/// Assertions in these tests run inside SDK callbacks, so they fire when a response arrives,
-	/// after the test method itself has returned.
+	/// Assertions in most of these methods run inside SDK callbacks, so they fire when a response
+	/// arrives, after the method itself has returned. TestLocationToPois, the one marked test, is
+	/// asynchronous: it waits for its reply and then asserts on it.
 	/// </summary>
 	[TestClass]
     public class TestClass1:SilverlightTest
@@ -213,7 +214,7 @@ namespace TestProject1.Tests
                     UserID=uid
                 }, (result1) =>
                 {
-                    Assert.IsNotNull(result);
+                    Assert.IsNotNull(result1);
                     Assert.IsInstanceOfType(result1, typeof(Friends));
                     
                 });
@@ -232,7 +233,7 @@ namespace TestProject1.Tests
                     UserID=uid
                 }, (result1) =>
                 {
-                    Assert.IsNotNull(result);
+                    Assert.IsNotNull(result1);
                     Assert.IsInstanceOfType(result1, typeof(Friends));
                 });
             });
@@ -473,16 +474,24 @@ namespace TestProject1.Tests
         /// This is the only method here marked as a test.
         /// </summary>
         [TestMethod]
+        [Asynchronous]
         public void TestLocationToPois()
         {
+            object result = null;
             LocationRequest.GetRequest(LocationType.LocationToPois, new LocationRequestData()
             {
                 QueryKey="理想国际大厦"
-            }, (result) =>
+            }, (reply) =>
+            {
+                result = reply;
+            });
+            EnqueueConditional(() => result != null);
+            EnqueueCallback(() =>
             {
                 Assert.IsNotNull(result);
                 Assert.IsInstanceOfType(result, typeof(Pois));
             });
+            EnqueueTestComplete();
         }
     }
 }
