@@ -50,6 +50,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             AccountUserState requestState = result.AsyncState as AccountUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -65,13 +66,19 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                         if (null != requestState.Callback)
                         {
+                            answered = true;
                             requestState.Callback(o);
                         }
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 if (null != requestState.Callback)
                     requestState.Callback(ex);
             }

@@ -138,6 +138,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             CommentUserState requestState = result.AsyncState as CommentUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -167,13 +168,19 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                         if (null != requestState.Callback)
                         {
+                            answered = true;
                             requestState.Callback(o);
                         }
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 if (null != requestState.Callback)
                     requestState.Callback(ex);
             }

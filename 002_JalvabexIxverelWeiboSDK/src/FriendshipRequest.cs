@@ -90,6 +90,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             FriendShipUserState requestState = result.AsyncState as FriendShipUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -110,13 +111,19 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                         if (null != requestState.Callback)
                         {
+                            answered = true;
                             requestState.Callback(o);
                         }
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 if (null != requestState.Callback)
                     requestState.Callback(ex);
             }

@@ -124,6 +124,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             LocationUserState requestState = result.AsyncState as LocationUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -135,7 +136,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
                 {
                     //取内容
                     string responseJson = strmReader.ReadToEnd();
-                    // An empty body ends the request with no callback at all.
+                    // An empty body is handed to the callback as a WebException.
                     if (!string.IsNullOrEmpty(responseJson))
                     {
                         // Type selects the parser: GroToAddress yields Geos and LocationToPois
@@ -146,6 +147,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                             if (null != requestState.Callback)
                             {
+                                answered = true;
                                 requestState.Callback(o);
                             }
                         }
@@ -155,15 +157,21 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                             if (null != requestState.Callback)
                             {
+                                answered = true;
                                 requestState.Callback(o);
                             }
                         }
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
 
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 // The callback receives a Geos, a Pois or an Exception, so callers must check
                 // which one arrived.
                 if (null != requestState.Callback)

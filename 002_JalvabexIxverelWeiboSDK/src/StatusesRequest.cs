@@ -164,6 +164,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             StatusesUserState requestState = result.AsyncState as StatusesUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -181,14 +182,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                         if (null != requestState.Callback)
                         {
+                            answered = true;
                             requestState.Callback(o);
                         }
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
 
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 // The callback receives either a Status or an Exception, so callers must check the
                 // argument's type.
                 if (null != requestState.Callback)

@@ -89,6 +89,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
         private static void ResponseCallback(IAsyncResult result)
         {
             TrendsUserState requestState = result.AsyncState as TrendsUserState;
+            bool answered = false;
             try
             {
                 HttpWebRequest request = requestState.Request;
@@ -100,7 +101,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
                 {
                     //取内容
                     string responseJson = strmReader.ReadToEnd();
-                    // An empty body ends the request here, and the callback is never invoked.
+                    // An empty body is handed to the callback as a WebException.
                     if (!string.IsNullOrEmpty(responseJson))
                     {
                         // Each run of a four-digit year, month, day, hour and minute becomes
@@ -112,17 +113,23 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
                         if (null != requestState.Callback)
                         {
+                            answered = true;
                             requestState.Callback(o);
                         }
 
                     }
+                    else
+                        throw new WebException("The server sent an empty reply.");
                 }
 
             }
             catch (Exception ex)
             {
+                // An exception that the callback itself throws is thrown on, not handed back to it.
+                if (answered)
+                    throw;
                 // The callback receives either a Trends object or an Exception, including a JSON
-                // parse failure, so callers must check the argument's type.
+                // parse failure or an empty body, so callers must check the argument's type.
                 if (null != requestState.Callback)
                     requestState.Callback(ex);
             }
