@@ -32,6 +32,9 @@ namespace Microsoft.Silverlight.Testing
             callback();
         }
 
+        /// <summary>
+        /// Every step has already run when this is called, so the test ends as its method returns.
+        /// </summary>
         public void EnqueueTestComplete()
         {
         }
