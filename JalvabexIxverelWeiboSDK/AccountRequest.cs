@@ -11,20 +11,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class AccountUserState : UserState
     {
-        private AccountRequestData tDta;
+        private AccountRequestData requestData;
 
         public AccountRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private AccountType tType;
+        private AccountType type;
 
         public AccountType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

@@ -52,20 +52,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class CommentUserState : UserState
     {
-        private CommentRequestData tDta;
+        private CommentRequestData requestData;
 
         public CommentRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private CommentType tType;
+        private CommentType type;
 
         public CommentType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

@@ -12,20 +12,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class FriendShipUserState : UserState
     {
-        private FriendShipRequestData tDta;
+        private FriendShipRequestData requestData;
 
         public FriendShipRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private FriendShipType tType;
+        private FriendShipType type;
 
         public FriendShipType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

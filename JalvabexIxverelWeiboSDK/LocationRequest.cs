@@ -51,20 +51,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class LocationUserState : UserState
     {
-        private LocationRequestData tDta;
+        private LocationRequestData requestData;
 
         public LocationRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private LocationType tType;
+        private LocationType type;
 
         public LocationType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

@@ -31,20 +31,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class StatusesUserState : UserState
     {
-        private StatusesRequestData tDta;
+        private StatusesRequestData requestData;
 
         public StatusesRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private StateType tType;
+        private StateType type;
 
         public StateType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

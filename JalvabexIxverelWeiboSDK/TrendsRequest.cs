@@ -16,20 +16,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class TrendsUserState : UserState
     {
-        private TrendsRequestData tDta;
+        private TrendsRequestData requestData;
 
         public TrendsRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private TrendsType tType;
+        private TrendsType type;
 
         public TrendsType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 

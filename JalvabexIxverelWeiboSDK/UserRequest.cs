@@ -12,20 +12,20 @@ namespace Jalvabex.Ixverel.Weibo.SDK
 
     public class UserUserState : UserState
     {
-        private UserRequestData tDta;
+        private UserRequestData requestData;
 
         public UserRequestData RequestData
         {
-            get { return tDta; }
-            set { tDta = value; }
+            get { return requestData; }
+            set { requestData = value; }
         }
 
-        private UserType tType;
+        private UserType type;
 
         public UserType Type
         {
-            get { return tType; }
-            set { tType = value; }
+            get { return type; }
+            set { type = value; }
         }
     }
 
