@@ -40,15 +40,15 @@ namespace Jalvabex.Ixverel.Weibo.Client
 
         void webBrowser_Navigating(object sender, NavigatingEventArgs e)
         {
-            var baseUrl = string.Empty;
+            var code = string.Empty;
             // Only a navigation to the redirect address with a "code=" is the login callback.
             if (e.Uri.ToString().StartsWith("http://callback.example/oauth?") && e.Uri.ToString().Contains("code="))
             {
                 // The code is the value of the "code" parameter, wherever it stands in the query.
-                baseUrl = e.Uri.Query.TrimStart('?').Split('&').Where(p => p.StartsWith("code=")).Select(p => p.Substring("code=".Length)).FirstOrDefault();
-                if (!string.IsNullOrEmpty(baseUrl))
+                code = e.Uri.Query.TrimStart('?').Split('&').Where(p => p.StartsWith("code=")).Select(p => p.Substring("code=".Length)).FirstOrDefault();
+                if (!string.IsNullOrEmpty(code))
                 {
-                    authCode = baseUrl;
+                    authCode = code;
                     GetAccessToken();
                     // Cancelling stops the browser from loading the callback address, which is not
                     // a real page.
@@ -78,7 +78,7 @@ namespace Jalvabex.Ixverel.Weibo.Client
             HttpWebRequest webRequest = (HttpWebRequest)System.Net.WebRequest.Create(url);
             webRequest.Method = "POST";
 
-            IAsyncResult result = webRequest.BeginGetResponse(new AsyncCallback(GetAsyncResponseCallback), webRequest);
+            webRequest.BeginGetResponse(new AsyncCallback(GetAsyncResponseCallback), webRequest);
 
         }
 
@@ -91,14 +91,14 @@ namespace Jalvabex.Ixverel.Weibo.Client
                 // user is shown its message and stays on this page, where reload starts again.
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.EndGetResponse(asynchronousResult);
                 Stream theResponseStream = webResponse.GetResponseStream();
-                string htmlResult = "";
+                string responseJson = "";
                 using (StreamReader reader = new StreamReader(theResponseStream))
                 {
-                    htmlResult = reader.ReadToEnd();
+                    responseJson = reader.ReadToEnd();
                     AccessTokenInfo atkEntity = null;
-                    if (!string.IsNullOrEmpty(htmlResult))
+                    if (!string.IsNullOrEmpty(responseJson))
                     {
-                        atkEntity = new AccessTokenInfo(htmlResult);
+                        atkEntity = new AccessTokenInfo(responseJson);
                         // The token is stored both as a plain string and inside the full token
                         // object. App startup reads only the string.
                         ISHelper.SaveSetting(Constants.User_Access_Token_SR, atkEntity.AccessToken);

@@ -43,7 +43,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
             HttpWebRequest request = WebRequest.Create(
                 new Uri(GetRequestUri(type, data))) as HttpWebRequest;
             request.Method = "GET";
-            IAsyncResult result = request.BeginGetResponse(
+            request.BeginGetResponse(
                 new AsyncCallback(ResponseCallback), new AccountUserState() { Callback = callback, Request = request, RequestData = data, Type = type });
         }
 

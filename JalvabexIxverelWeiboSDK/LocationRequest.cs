@@ -87,7 +87,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
             request.Method = "GET";
             // The result or error arrives on the response thread, not the UI thread. Dispatch back
             // to the UI thread before updating controls.
-            IAsyncResult result = request.BeginGetResponse(
+            request.BeginGetResponse(
                 new AsyncCallback(ResponseCallback), new LocationUserState() { Callback = callback, Request = request, RequestData = data, Type = type });
         }
 

@@ -52,7 +52,7 @@ namespace Jalvabex.Ixverel.Weibo.SDK
             request.Method = "GET";
             // The callback runs on the thread that completes the response, not the UI thread.
             // Callers must dispatch to the UI thread before touching controls.
-            IAsyncResult result = request.BeginGetResponse(
+            request.BeginGetResponse(
                 new AsyncCallback(ResponseCallback), new TrendsUserState() { Callback = callback, Request = request, RequestData = data, Type = type });
         }
 
