@@ -123,12 +123,12 @@ namespace WeiboApiServer
                 {
                     reply = Answer(path, args, files).ToString(Newtonsoft.Json.Formatting.None);
                 }
-                context.Response.StatusCode = 200;
+                context.Response.StatusCode = (int)HttpStatusCode.OK;
             }
             catch (ApiError e)
             {
                 reply = new JObject { { "error", e.Message }, { "error_code", e.Code } }.ToString(Newtonsoft.Json.Formatting.None);
-                context.Response.StatusCode = 400;
+                context.Response.StatusCode = (int)HttpStatusCode.BadRequest;
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply);
             context.Response.ContentType = "application/json; charset=utf-8";
